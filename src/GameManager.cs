@@ -5,6 +5,7 @@ public class GameManager : MonoBehaviour {
     private static GameManager Instance = null;
     public int NumberOfCoins;
     public string OpennedCharacters;
+    public int CharacterID;
     public AudioSource ost;
 
 	void Start () {
@@ -29,7 +30,7 @@ public class GameManager : MonoBehaviour {
 
         if (PlayerPrefs.HasKey("CharacterID"))
         {
-            NumberOfCoins = PlayerPrefs.GetInt("CharacterID");
+            CharacterID = PlayerPrefs.GetInt("CharacterID");
         }
         else
         {

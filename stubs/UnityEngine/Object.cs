@@ -20,9 +20,9 @@ namespace UnityEngine
             var copies = new Dictionary<Object, Object>();
             Object source = original;
             GameObject copy = Copy((source as GameObject ?? ((Component)source).gameObject).transform, null, copies);
-            foreach (Object clone in copies.Values)
+            foreach (Component clone in copies.Values.OfType<Component>())
             {
-                for (Type type = clone.GetType(); clone is Component && type != typeof(Component); type = type.BaseType)
+                for (Type type = clone.GetType(); type != typeof(Component); type = type.BaseType)
                 {
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {

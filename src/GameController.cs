@@ -228,7 +228,6 @@ public class GameController : MonoBehaviour
             if (jump)
             {
                 curAnimation = "Jump";
-                jumpS.Play();
                 gg.FindChild("SantaRig").gameObject.GetComponent<Animator>().SetBool("Jump", true);
                 // The target is the lift's current position, so the landing tracks a moving lift.
                 gg.position = Vector3.Lerp(previousLiftPos, curLiftTransform.position, Mathf.Min(1, t / timeOfJump));//Движение gg от старой платформы к новой за timeOfJump секунд
@@ -293,6 +292,7 @@ public class GameController : MonoBehaviour
         previousLiftPos = curLiftTransform.position;
         jump = true;
         t = 0;
+        jumpS.Play();
 
     }
     

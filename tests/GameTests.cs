@@ -68,6 +68,7 @@ public class GameTests
         Program.Execute("tap");
         Wait(0.4f);
         Assert.Equal(Lift(0).position, Game.gg.position);
+        Assert.Equal(1, Game.jumpS.plays);
         float gap = Math.Abs(Lift(0).position.y - Lift(1).position.y);
         Wait(0.1f);
         Assert.True(Math.Abs(Lift(0).position.y - Lift(1).position.y) < gap);

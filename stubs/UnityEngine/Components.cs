@@ -27,8 +27,12 @@ namespace UnityEngine
 
     public class AudioSource : Component
     {
+        // For the host: nothing is heard, so each Play is counted.
+        public int plays;
+
         public void Play()
         {
+            plays++;
         }
     }
 

@@ -90,14 +90,14 @@ public class GameController : MonoBehaviour
         // Static fields keep their value across scene reloads, so it is reset here.
         numOfLift = 0;
         
-        gg = (Transform)Instantiate(ggArray[numOfGG], startTransform.position,
+        gg = Instantiate(ggArray[numOfGG], startTransform.position,
             startTransform.rotation);
         
         CameraFollowing.target = gg;
         gg.gameObject.name = "GG";
         liftPrefab = liftArray[numOfLift];
 
-        Transform lift = (Transform)Instantiate(liftPrefab, firstLift.position,
+        Transform lift = Instantiate(liftPrefab, firstLift.position,
             firstLift.rotation);
 
         Destroy(firstLift.gameObject);
@@ -332,7 +332,7 @@ public class GameController : MonoBehaviour
         if (lastLiftTransform.gameObject.GetComponent<LiftController>().jointedLift == -1) // Если предыдущая ни к чему не привязана
         {
             //Создание новой платформы
-            lift = (Transform)Instantiate(liftArray[numOfLift], new Vector3(lastLiftTransform.position.x +
+            lift = Instantiate(liftArray[numOfLift], new Vector3(lastLiftTransform.position.x +
                     liftSize.x + distBtwLifts, GetY(screenHeight - liftSize.y, lastLiftTransform.position.y,0),0),
                 lastLiftTransform.rotation);
             
@@ -348,7 +348,7 @@ public class GameController : MonoBehaviour
         {
                 // Aims toward the side of the pair's first lift, starting from the pair's
                 // midpoint. Lift lastLift - 1 must still exist.
-                lift = (Transform)Instantiate(liftArray[numOfLift], new Vector3(lastLiftTransform.position.x + liftSize.x +
+                lift = Instantiate(liftArray[numOfLift], new Vector3(lastLiftTransform.position.x + liftSize.x +
             distBtwLifts, GetY(Mathf.Sign(GetLift(lastLift - 1).position.y - lastLiftTransform.position.y) *
             screenHeight, (lastLiftTransform.position.y + GetLift(lastLift - 1).position.y) / 2f,1), 0),
             lastLiftTransform.rotation);
